@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class ChartBoostShow : MonoBehaviour
+{
+  // Time.realtimeSinceStartup before which no interstitial is shown.
+  public static float nextShowTime;
+}

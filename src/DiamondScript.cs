@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class DiamondScript : MonoBehaviour
+{
+  public static int count;
+}
