@@ -52,6 +52,7 @@ public class CameraScript : MonoBehaviour
         {
           fadeCompleteDelegate();
         }
+        return;
       }
       else if (state == CameraScript.FadeState.FadeInOut)
       {
