@@ -12,7 +12,7 @@ public static class DeviceUtil
   /// </summary>
   public static bool IsPhone()
   {
-    float ratio = Mathf.Max(Screen.width, Screen.height) / Mathf.Min(Screen.width, Screen.height);
+    float ratio = (float)Mathf.Max(Screen.width, Screen.height) / Mathf.Min(Screen.width, Screen.height);
     return ratio >= 1.5f;
   }
 }

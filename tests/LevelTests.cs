@@ -9,6 +9,7 @@ public class LevelTests : Host
 
   public LevelTests()
   {
+    Engine.buildScenes.Clear();
     Engine.buildScenes.AddRange(new[] { "MainMenu", "Level1", "Level2" });
     Engine.Reset("Level1");
     SceneManager.sceneLoaded += (s, m) => loaded = s.name;
