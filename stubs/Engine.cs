@@ -255,7 +255,10 @@ namespace UnityEngine
     public static void Reset(string scene = "Level")
     {
       foreach (GameObject g in objects)
+      {
         g.destroyed = true;
+        g.components.ForEach(c => c.destroyed = true);
+      }
       objects.Clear(); routines.Clear(); invokes.Clear(); destroys.Clear(); posted.Clear();
       pendingScene = null;
       fixedTime = 0f;
