@@ -204,12 +204,6 @@ namespace UnityEngine
       return c;
     }
 
-    public void StopAllCoroutines()
-    {
-      foreach (Coroutine c in Engine.routines.Where(r => r.owner == (object)this))
-        c.done = true;
-    }
-
     public void Invoke(string methodName, float time)
     {
       Engine.invokes.Add(new Engine.Timed { at = Time.time + time, target = this, method = methodName });

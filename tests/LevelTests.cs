@@ -60,6 +60,25 @@ public class LevelTests : Host
   }
 
   [Fact]
+  public void BallRollsWithFramesSpeedCapAndFriction()
+  {
+    GameObject ball = Ball(Make("Ball"), new Vector3(2000f, 0f, 0f));
+    Rigidbody body = ball.GetComponent<Rigidbody>();
+    tk2dSprite sprite = ball.GetComponent<tk2dSprite>();
+    Engine.Step();
+    Assert.Equal(1400f, body.velocity.magnitude, 1);
+    Assert.InRange(ball.transform.rotation.eulerAngles.z, 355f, 357f);
+    int frame = sprite.spriteId;
+    Engine.Step();
+    Assert.Equal(frame + 8, sprite.spriteId);
+    body.velocity = new Vector3(90f, 0f, 0f);
+    Engine.Run(0.5f);
+    Assert.InRange(body.velocity.magnitude, 54f, 55f);
+    Engine.Run(1f);
+    Assert.Equal(0f, body.velocity.magnitude);
+  }
+
+  [Fact]
   public void LivesRunOutAndAStoppedBallRestarts()
   {
     Make("buttonRestart", null, typeof(buttonRestart));
