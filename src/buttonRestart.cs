@@ -16,4 +16,8 @@ public class buttonRestart : MonoBehaviour {
 			return;
 		SceneManager.LoadScene(SceneManager.GetActiveScene().name);
 	}
+
+	void OnButtonPressed2() {
+		OnButtonPressed();
+	}
 }

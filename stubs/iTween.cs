@@ -1,6 +1,7 @@
 // Stand-in for iTween: RotateBy and MoveTo tweens, with speed, delay, easing and oncomplete, run in the engine's frames.
 using System;
 using System.Collections;
+using System.Linq;
 using UnityEngine;
 
 public class iTween : MonoBehaviour
@@ -22,20 +23,23 @@ public class iTween : MonoBehaviour
   /// <summary>"z" in whole turns, "speed" in degrees a second.</summary>
   public static void RotateBy(GameObject target, Hashtable args)
   {
-    iTween t = Launch(target, args);
-    t.rotate = true;
+    iTween t = Launch(target, args, true);
     t.by = new Vector3(0f, 0f, Convert.ToSingle(args["z"] ?? 0f) * 360f);
   }
 
   /// <summary>"position", "speed" in units a second.</summary>
   public static void MoveTo(GameObject target, Hashtable args)
   {
-    Launch(target, args).to = (Vector3)args["position"];
+    Launch(target, args, false).to = (Vector3)args["position"];
   }
 
-  static iTween Launch(GameObject target, Hashtable args)
+  /// <summary>A new tween ends a running one of the same kind on the object.</summary>
+  static iTween Launch(GameObject target, Hashtable args, bool rotate)
   {
+    foreach (iTween running in target.components.OfType<iTween>().Where(r => r.rotate == rotate))
+      Destroy(running);
     iTween t = target.AddComponent<iTween>();
+    t.rotate = rotate;
     t.delay = Convert.ToSingle(args["delay"] ?? 0f);
     t.speed = Convert.ToSingle(args["speed"] ?? 0f);
     t.duration = Convert.ToSingle(args["time"] ?? 1f);

@@ -101,6 +101,23 @@ public class LevelTests : Host
   }
 
   [Fact]
+  public void NoLifeAfterCannonShotRestarts()
+  {
+    Make("buttonRestart", null, typeof(buttonRestart));
+    GameObject livesGo = Make("Lives");
+    Sprite(livesGo, "Lives0", "Lives1");
+    Lives lives = livesGo.AddComponent<Lives>();
+    lives.iLives = 1;
+    Assert.False(lives.DecLives());
+    GameObject ball = Ball(Make("Ball"), Vector3.zero);
+    Engine.Step();
+    ball.SendMessage("IsGameOverAfterCannonShoot");
+    Engine.Step();
+    Assert.Equal("Level1", loaded);
+    Assert.DoesNotContain("no receiver", Log);
+  }
+
+  [Fact]
   public void DeadBallShrinksFadesAndGoes()
   {
     GameObject ball = Ball(Make("Ball"), new Vector3(500f, 0f, 0f));

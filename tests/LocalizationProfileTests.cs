@@ -108,6 +108,21 @@ public class LocalizationProfileTests : Host
   }
 
   [Fact]
+  public void UsernameLabel()
+  {
+    GameObject profile = Make("Profile", Make("Standalone").transform, typeof(ButtonSelectProfile));
+    tk2dTextMesh label = Make("Username", profile.transform, typeof(tk2dTextMesh), typeof(Username)).GetComponent<tk2dTextMesh>();
+    Engine.Step();
+    createProfileController c = Create();
+    c.editBox.SimulateTyping("Mira");
+    c.okButton.SimulateClick();
+    Engine.Step();
+    Assert.Equal("Mira", label.text);
+    Delete("Mira", true);
+    Assert.Equal("", label.text);
+  }
+
+  [Fact]
   public void TakenName()
   {
     ProfileManager.CreateProfile("Ann");

@@ -66,6 +66,15 @@ public class MenuPlatformTests : Host
       Engine.Run(1);
       Assert.Equal(x, P(sl));
     }
+    // Prev within two frames of Next ends the Next tween.
+    b.dir = -5f;
+    b.SendMessage("OnButtonPressed");
+    Engine.Step();
+    Engine.Step();
+    b.dir = 5f;
+    b.SendMessage("OnButtonPressed");
+    Engine.Run(1);
+    Assert.Equal(0f, P(sl));
   }
 
   [Fact]
