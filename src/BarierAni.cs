@@ -23,8 +23,8 @@ public class BarierAni : MonoBehaviour
   private void OnTweenComplete()
   {
     float currentAngle = transform.rotation.eulerAngles.z;
-    // Snaps back to the start angle when within 1 degree, removing accumulated error.
-    if (Mathf.Abs(currentAngle - angle) < 1.0f)
+    // Snaps back to the start angle when within 1 degree either way round, removing accumulated error.
+    if (Mathf.Abs(Mathf.DeltaAngle(currentAngle, angle)) < 1.0f)
     {
       this.transform.rotation = Quaternion.Euler(0f, 0f, angle);
     }

@@ -7,9 +7,12 @@ public class RateUs : MonoBehaviour
 
   private void RateMyApp()
   {
-    // No selection closes the popup, but the rest of this method still runs this frame.
+    // No selection only closes the popup.
     if (group.SelectedIndex == -1)
+    {
       DestroyObject(gameObject);
+      return;
+    }
 
     PlayerPrefs.SetInt("RateUsDisabled", 1);
     // Only indexes above 2 open the store page; every choice disables future prompts.

@@ -206,6 +206,11 @@ namespace UnityEngine
     public static float Cos(float f) { return (float)Math.Cos(f); }
     public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
     public static float Abs(float f) { return Math.Abs(f); }
+    public static float DeltaAngle(float current, float target)
+    {
+      float d = (target - current) % 360f;
+      return d > 180f ? d - 360f : d < -180f ? d + 360f : d;
+    }
     public static float Ceil(float f) { return (float)Math.Ceiling(f); }
     public static float Min(float a, float b) { return Math.Min(a, b); }
     public static float Max(float a, float b) { return Math.Max(a, b); }
