@@ -98,12 +98,12 @@ public class Ball : MonoBehaviour
       {
         Vector3 velocity = GetComponent<Rigidbody>().velocity;
         float angle = Mathf.Atan2(velocity.y * aniDirectiron, velocity.x * aniDirectiron);
-        GameObject gameObject = (GameObject)Instantiate(step, transform.position + new Vector3(0f, 0f, 4.5f),
-          Quaternion.AngleAxis(360f / 6.28318548f * angle - 90f, Vector3.forward));
-        var asset = gameObject.GetComponentInChildren<tk2dSprite>();
-        if (asset != null)
+        GameObject footprint = (GameObject)Instantiate(step, transform.position + new Vector3(0f, 0f, 4.5f),
+          Quaternion.AngleAxis(Mathf.Rad2Deg * angle - 90f, Vector3.forward));
+        var footprintSprite = footprint.GetComponentInChildren<tk2dSprite>();
+        if (footprintSprite != null)
         {
-          asset.color = new Color(1f, 1f, 1f, stepAlpha);
+          footprintSprite.color = new Color(1f, 1f, 1f, stepAlpha);
         }
       }
       // Off sand each print fades by 0.1, so at most about ten follow.
@@ -140,7 +140,7 @@ public class Ball : MonoBehaviour
       Vector3 velocity = GetComponent<Rigidbody>().velocity;
       float angle = Mathf.Atan2(velocity.y * aniDirectiron, velocity.x * aniDirectiron);
 
-      float a1 = Quaternion.Angle(transform.rotation, Quaternion.AngleAxis(360.0f / 6.28318548f * angle - 90.0f, Vector3.forward));
+      float a1 = Quaternion.Angle(transform.rotation, Quaternion.AngleAxis(Mathf.Rad2Deg * angle - 90.0f, Vector3.forward));
       // Caps the turn per frame; faster balls turn less, e.g. 6000/1400 gives about 4.3 degrees.
       float a2 = 6000.0f / velocity.magnitude;
       float v = 1f;
@@ -150,7 +150,7 @@ public class Ball : MonoBehaviour
       if (transform.parent == null)
       {
         transform.rotation = Quaternion.Lerp(transform.rotation,
-          Quaternion.AngleAxis(360.0f / 6.28318548f * angle - 90.0f, Vector3.forward), v);
+          Quaternion.AngleAxis(Mathf.Rad2Deg * angle - 90.0f, Vector3.forward), v);
       }
       else
       {
@@ -215,8 +215,8 @@ public class Ball : MonoBehaviour
     float a1 = Mathf.Atan2((oldDirection.y), (oldDirection.x));
 
     // A heading change over 90 degrees flips the roll direction so the animation reverses.
-    if (Quaternion.Angle(Quaternion.AngleAxis(360 / 6.28318548f * a0 - 90, Vector3.forward),
-      Quaternion.AngleAxis(360 / 6.28318548f * a1 - 90, Vector3.forward)) > 90)
+    if (Quaternion.Angle(Quaternion.AngleAxis(Mathf.Rad2Deg * a0 - 90, Vector3.forward),
+      Quaternion.AngleAxis(Mathf.Rad2Deg * a1 - 90, Vector3.forward)) > 90)
     {
       aniDirectiron *= -1;
     }
@@ -228,8 +228,7 @@ public class Ball : MonoBehaviour
   {
     if (other.gameObject.name == "Starter")
     {
-      SphereCollider component = GetComponent<SphereCollider>();
-	  component.isTrigger = false;
+      GetComponent<SphereCollider>().isTrigger = false;
       // Footprints begin at the point the ball leaves the Starter.
       stepWay = totalWay;
       // Game-over checks stay off until the ball leaves the Starter or collides.
@@ -288,7 +287,7 @@ public class Ball : MonoBehaviour
       {
         if (!l.IsLive())
         {
-          bool flag = false;
+          bool anyBallActive = false;
           GameObject[] objects = GameObject.FindGameObjectsWithTag("Ball");
           foreach (var g in objects)
           {
@@ -297,13 +296,13 @@ public class Ball : MonoBehaviour
             {
               if (b.TestForActivity())
               {
-                flag = true;
+                anyBallActive = true;
               }
             }
           }
 
           // Restarts only when no lives remain and no ball is still active.
-          if (flag == false)
+          if (anyBallActive == false)
             StartCoroutine(GameOver());
         }
       }
@@ -321,7 +320,7 @@ public class Ball : MonoBehaviour
       {
         if (!l.IsLive())
         {
-          bool flag = false;
+          bool anyBallActive = false;
           GameObject[] objects = GameObject.FindGameObjectsWithTag("Ball");
           foreach (var g in objects)
           {
@@ -330,12 +329,12 @@ public class Ball : MonoBehaviour
             {
               if (b.TestForActivity())
               {
-                flag = true;
+                anyBallActive = true;
               }
             }
           }
 
-          if (flag == false)
+          if (anyBallActive == false)
           {
             GameObject btn = GameObject.Find("buttonRestart");
             if (btn != null)

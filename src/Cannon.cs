@@ -34,10 +34,10 @@ public class Cannon : MonoBehaviour
 
     Vector3 startPos = spawn.position;
 
-    GameObject gameObject = (GameObject)Instantiate(thePrefab, startPos + new Vector3(0.0f, 0.0f, 1.0f), transform.rotation);
-    gameObject.GetComponent<Rigidbody>().AddForce(direction * power);
+    GameObject ball = (GameObject)Instantiate(thePrefab, startPos + new Vector3(0.0f, 0.0f, 1.0f), transform.rotation);
+    ball.GetComponent<Rigidbody>().AddForce(direction * power);
     // Keeps the ball from hitting its own cannon while leaving the barrel.
-    Physics.IgnoreCollision(transform.GetComponent<Collider>(), gameObject.transform.GetComponent<Collider>());
+    Physics.IgnoreCollision(transform.GetComponent<Collider>(), ball.transform.GetComponent<Collider>());
 
     tk2dAnimatedSprite sprite2D = GetComponent<tk2dAnimatedSprite>();
     if (sprite2D != null)
