@@ -8,7 +8,7 @@ public class DownloadObbExample : MonoBehaviour
 	private string expPath;
 	private bool alreadyLogged;
 	private bool downloadStarted;
-	private bool flag;
+	private bool fetchStarted;
 
 	public Texture2D background;
 	
@@ -55,8 +55,8 @@ public class DownloadObbExample : MonoBehaviour
 					log ("main path in null ");
 				}
 			} 
-			if (mainObbPath == null && !flag) {
-				flag = true;
+			if (mainObbPath == null && !fetchStarted) {
+				fetchStarted = true;
 				GooglePlayDownloader.FetchOBB ();
 				StartCoroutine (loadLevel ());	
 			}

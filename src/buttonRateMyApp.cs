@@ -21,9 +21,9 @@ public class buttonRateMyApp : MonoBehaviour
 		{
 		
 		// While any object tagged "Profile" exists, the press is ignored and nothing is saved.
-		GameObject[] balls=(GameObject[])GameObject.FindGameObjectsWithTag("Profile");
+		GameObject[] profiles=GameObject.FindGameObjectsWithTag("Profile");
 		
-		if(balls.Length>0)
+		if(profiles.Length>0)
 			return;
 			
 			DestroyObject(this.gameObject);

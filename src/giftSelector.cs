@@ -5,22 +5,22 @@ public class giftSelector : MonoBehaviour {
         // Trial builds keep the top gift and rate buttons; full builds keep the bottom ones.
         if (TrialManager.IsTrial()) {
             // Find only sees active objects by exact name, so a renamed or inactive button stays.
-            GameObject button = GameObject.Find("buttonGiftBottom");
-            if (button != null) {
-                Object.DestroyObject(button.gameObject);
+            GameObject giftButton = GameObject.Find("buttonGiftBottom");
+            if (giftButton != null) {
+                Object.DestroyObject(giftButton);
             }
-            GameObject button2 = GameObject.Find("buttonRateMyAppBottom");
-            if (button2 != null) {
-                Object.DestroyObject(button2.gameObject);
+            GameObject rateButton = GameObject.Find("buttonRateMyAppBottom");
+            if (rateButton != null) {
+                Object.DestroyObject(rateButton);
             }
         } else {
-            GameObject button = GameObject.Find("buttonGift");
-            if (button != null) {
-                Object.DestroyObject(button.gameObject);
+            GameObject giftButton = GameObject.Find("buttonGift");
+            if (giftButton != null) {
+                Object.DestroyObject(giftButton);
             }
-            GameObject button2 = GameObject.Find("buttonRateMyApp");
-            if (button2 != null) {
-                Object.DestroyObject(button2.gameObject);
+            GameObject rateButton = GameObject.Find("buttonRateMyApp");
+            if (rateButton != null) {
+                Object.DestroyObject(rateButton);
             }
         }
     }

@@ -82,16 +82,16 @@ namespace Kea {
 
 		private static  void HandleMember(Type a_type,object a_class,MemberInfo a_member,string a_value){
 			if(a_member.MemberType == MemberTypes.Field){
-				FieldInfo a_field = (FieldInfo) a_member;
-				SetFieldValue(a_type,a_class,a_field, a_value);
+				FieldInfo field = (FieldInfo) a_member;
+				SetFieldValue(a_type,a_class,field, a_value);
 			}
 			else if(a_member.MemberType == MemberTypes.Property ){
-				PropertyInfo a_property = (PropertyInfo) a_member;
-				SetPropertyValue(a_type,a_class,a_property, a_value);
+				PropertyInfo property = (PropertyInfo) a_member;
+				SetPropertyValue(a_type,a_class,property, a_value);
 			}
 			else if(a_member.MemberType == MemberTypes.Method ){
-				MethodInfo a_method = (MethodInfo) a_member;
-				InvokeMethod(a_type,a_class,a_method);
+				MethodInfo method = (MethodInfo) a_member;
+				InvokeMethod(a_type,a_class,method);
 			}
 		}
 		private static void SetFieldValue(Type a_type,object a_class,FieldInfo a_field,string a_value){
@@ -172,10 +172,10 @@ namespace Kea {
 				string safeOperand = safeString(operands[0]);
 				if(operands.Length == 1){
 					if(!string.IsNullOrEmpty(isMethod(safeOperand))){
-						string a_objectTypeName = isMethod(safeOperand);
+						string objectTypeName = isMethod(safeOperand);
 						if(a_save)
-						PlayerPrefs.SetString(a_objectTypeName.Replace(".","/"),"method");
-						UpdateObjectsOfType(a_objectTypeName);
+						PlayerPrefs.SetString(objectTypeName.Replace(".","/"),"method");
+						UpdateObjectsOfType(objectTypeName);
 					} else
 						if(a_save)
 						PlayerPrefs.DeleteKey(safeOperand);
@@ -288,7 +288,7 @@ namespace Kea {
 				return toDecrypt;
 			try{
 				byte[] keyArray = System.Text.Encoding.UTF8.GetBytes (key);
-				byte[] toEncryptArray = Convert.FromBase64String (toDecrypt);
+				byte[] toDecryptArray = Convert.FromBase64String (toDecrypt);
 				
 				using (RijndaelManaged rDel = new RijndaelManaged()) {
 					rDel.Key = keyArray;
@@ -297,7 +297,7 @@ namespace Kea {
 					
 					using (ICryptoTransform cTransform = rDel.CreateDecryptor ()) {
 						
-						byte[] resultArray = cTransform.TransformFinalBlock (toEncryptArray, 0, toEncryptArray.Length);
+						byte[] resultArray = cTransform.TransformFinalBlock (toDecryptArray, 0, toDecryptArray.Length);
 						
 						return  System.Text.Encoding.UTF8.GetString (resultArray);
 						
